@@ -35,8 +35,8 @@ namespace UIAddons
 	}
 	public enum FadingType
 	{
-		In,
-		Out
+		FadeIn,
+		FadeOut
 	}
 	/// <summary>
 	/// What a finished effect does with its GameObject: nothing, deactivate it, destroy it, or only

@@ -451,7 +451,7 @@ namespace UIAddons
         /// Unlike the other starters, this one has no null check on the element.
         /// </summary>
         public static MovingItem MoveUIElement(RectTransform uiElement, Vector2 targetCoordinates, float time,
-            Action Callback, bool removeComponentOnSlideEnd, float delay = 0, bool isSmooth = false)
+            Action Callback, bool removeComponentOnSlideEnd = false, float delay = 0, bool isSmooth = false)
         {
             MovingItem componentSlide = null;
 
