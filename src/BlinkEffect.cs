@@ -44,6 +44,7 @@ namespace UIAddons
 			blinkTimer = 0f;
 			image = GetComponent<Image>();
 			text = GetComponent<Text>();
+			isBlinking = true;
 		}
 
 		private void SwitchState()
