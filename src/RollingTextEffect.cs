@@ -65,7 +65,7 @@ namespace UIAddons
         /// <summary>
         /// Initialize the component and reference the UI text component.
         /// </summary>
-        void Start()
+        void Awake()
         {
             uiText = GetComponent<Text>();
 
@@ -87,8 +87,8 @@ namespace UIAddons
                 charMap[i - 55] = (char)i;
             }
 
-            // StartCounting reads uiText, which is only assigned here, so calling it before Start
-            // logs and returns without rolling.
+            // This runs when the component is added, so StartCounting finds uiText on its first
+            // call and sets the target after this line.
             targetText = uiText.text;
         }
 

@@ -36,5 +36,47 @@ namespace UIAddons.Tests
 			Assert.True(image.enabled);
 			Assert.True(child.gameObject.activeSelf);
 		}
+
+		[Fact]
+		public void StartTextRollingEffectRollsANumberOnAFreshElement()
+		{
+			RectTransform rect = Element(canvas, 100, 100);
+			Add<Text>(rect).text = "0";
+			int calls = 0;
+
+			UITools.StartTextRollingEffect(rect, 1234f, 1f, endEffect: EffectEndType.Callback, callback: () => calls++);
+			AssertRolls(rect, "1234", ref calls);
+		}
+
+		[Fact]
+		public void StartTextRollingEffectRollsAStringOnAFreshElement()
+		{
+			RectTransform rect = Element(canvas, 100, 100);
+			Add<Text>(rect).text = "0";
+			int calls = 0;
+
+			UITools.StartTextRollingEffect(rect, "HELLO", 1f, endEffect: EffectEndType.Callback, callback: () => calls++);
+			AssertRolls(rect, "HELLO", ref calls);
+		}
+
+		/// <summary>The text changes while the second runs, then ends on the target at the first scale.</summary>
+		static void AssertRolls(RectTransform rect, string target, ref int calls)
+		{
+			Text text = rect.GetComponent<Text>();
+			HashSet<string> shown = new HashSet<string>();
+			float largest = 1;
+			for (int frame = 0; frame < 45; frame++)
+			{
+				Frames(1);
+				shown.Add(text.text);
+				largest = System.Math.Max(largest, rect.localScale.x);
+			}
+			Assert.True(shown.Count > 10);
+			Assert.True(largest > 1.1f);
+			Frames(10);
+			Assert.Equal(target, text.text);
+			Assert.Equal(new Vector3(1, 1, 1), rect.localScale);
+			Assert.Equal(1, calls);
+		}
 	}
 }
