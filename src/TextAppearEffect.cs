@@ -34,7 +34,7 @@ namespace UIAddons
 
         #region Setup
         // Use this for initialization
-        void Start()
+        void Awake()
         {
 
             if (textComponent == null)
