@@ -98,9 +98,10 @@ namespace UIAddons
 			if(stopDelay > 0)
 			{
 				stopDelay -= Time.fixedDeltaTime;
-				if(stopDelay < 0) // fire
+				if(stopDelay <= 0) // fire
 				{
 					StopPulseEffect(0);
+					return;
 				}
 			}
 
