@@ -90,9 +90,8 @@ namespace UIAddons
             
             if (timer == 0 || currentTime >= timer)
             {
-                // Only past the end, not exactly at it; a zero timer never gets here, so an idle
-                // component does nothing.
-                if (currentTime > timer)
+                // A zero timer means no resize is running, so an idle component does nothing.
+                if (timer > 0)
                 {
                     timer = 0f;
                     currentTime = 0f;
