@@ -798,9 +798,10 @@ namespace UIAddons
 
                 if (delay > 0)
                 {
-                    uiCallback = () => { uiChild.localPosition = new Vector3(initUIData[i].x, initUIData[i].y, uiChild.localPosition.z); };
-                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, 0, 
-                        EffectEndType.Callback, uiCallback, delay);
+                    Vector4 childData = initUIData[i];
+                    uiCallback = () => { uiChild.localPosition = new Vector3(childData.x, childData.y, uiChild.localPosition.z); };
+                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, delay, 
+                        EffectEndType.Callback, uiCallback);
                 }
                 else
                 {
@@ -856,9 +857,10 @@ namespace UIAddons
 
                 if (delay > 0)
                 {
-                    uiCallback = () => { uiChild.localPosition = new Vector3(initUIData[i].x, initUIData[i].y, uiChild.localPosition.z); };
-                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, 0, 
-                        EffectEndType.Callback, uiCallback, delay);
+                    Vector4 childData = initUIData[i];
+                    uiCallback = () => { uiChild.localPosition = new Vector3(childData.x, childData.y, uiChild.localPosition.z); };
+                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, delay, 
+                        EffectEndType.Callback, uiCallback);
                 }
                 else
                 {

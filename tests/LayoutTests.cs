@@ -87,14 +87,23 @@ namespace UIAddons.Tests
 			Vector3 firstPlace = first.localPosition, secondPlace = second.localPosition;
 
 			UITools.ResizeUIParentAbsolute(parent, 500, 400);
-			Near(500, parent.rect.width);
-			Near(400, parent.rect.height);
-			AssertPlaced(first, 100, 50, firstPlace);
-			AssertPlaced(second, 80, 30, secondPlace);
-
+			AssertParentResized(parent, 500, 400, first, firstPlace, second, secondPlace);
 			UITools.ResizeUIParentRelative(parent, 1, 1);
-			Near(800, parent.rect.width);
-			Near(600, parent.rect.height);
+			AssertParentResized(parent, 800, 600, first, firstPlace, second, secondPlace);
+
+			// Given a delay, the parent resizes over that time and the children end where they were.
+			UITools.ResizeUIParentAbsolute(parent, 400, 300, 0.2f);
+			Frames(5);
+			Assert.InRange(parent.rect.width, 500, 700);
+			Frames(15);
+			AssertParentResized(parent, 400, 300, first, firstPlace, second, secondPlace);
+		}
+
+		static void AssertParentResized(RectTransform parent, float width, float height,
+			RectTransform first, Vector3 firstPlace, RectTransform second, Vector3 secondPlace)
+		{
+			Near(width, parent.rect.width);
+			Near(height, parent.rect.height);
 			AssertPlaced(first, 100, 50, firstPlace);
 			AssertPlaced(second, 80, 30, secondPlace);
 		}
