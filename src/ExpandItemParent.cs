@@ -76,6 +76,7 @@ namespace UIAddons
 					if (callbackAtEnd != null)
 					{
 						callbackAtEnd();
+						callbackAtEnd = null;
 					}
 				}	
 			}			

@@ -74,6 +74,8 @@ namespace UIAddons.Tests
 				RectTransform second = Item(list, 0.6f, true).GetComponent<RectTransform>();
 				RectTransform third = Item(list, 0.4f, true).GetComponent<RectTransform>();
 				Add<ExpandItemParent>(list).isUsingSlide = slide;
+				int ended = 0;
+				first.onExpandEndAction = () => ended++;
 				Frames(1);
 
 				first.expandButton.onClick.Invoke();
@@ -87,6 +89,7 @@ namespace UIAddons.Tests
 				AssertOpen(first, true);
 				Assert.Equal(-120, second.anchoredPosition.y, 0.01);
 				Assert.Equal(-120, third.anchoredPosition.y, 0.01);
+				Assert.Equal(1, ended);
 
 				first.expandButton.onClick.Invoke();
 				Frames(slide ? 15 : 0);
