@@ -65,7 +65,7 @@ namespace UIAddons
 		public void StopPulseEffect(float delay = 0)
 		{
 			stopDelay = delay;
-			// With a delay, pulsing continues and FixedUpdate stops it once stopDelay passes zero.
+			// With a delay, pulsing continues and FixedUpdate stops it once stopDelay runs out.
 			if (stopDelay > 0)
 				return;
 

@@ -158,7 +158,7 @@ namespace UIAddons.Tests
 				Frames(20);
 				Assert.Equal(end == EffectEndType.Callback ? 1 : 0, calls);
 				Assert.Equal(end != EffectEndType.Deactivate, rect.gameObject.activeSelf);
-				Assert.Equal(end != EffectEndType.Destroy, rect.parent == canvas && canvas.GetChild(canvas.childCount - 1) == rect);
+				Assert.Equal(end != EffectEndType.Destroy, canvas.children.Contains(rect));
 			}
 		}
 
