@@ -83,8 +83,8 @@ namespace UIAddons
 
             if (delay > 0)
             {
-                // Counts down by the fixed step each rendered frame, as in RollingTextEffect.
-                delay -= Time.fixedDeltaTime;
+                // Counts down by the frame's time, as in RollingTextEffect.
+                delay -= Time.deltaTime;
                 return;
             }
             

@@ -52,9 +52,8 @@ namespace UIAddons
 			{
 				if (delay > 0)
 				{
-					// This runs in Update but counts down using the fixed step, so the delay runs
-					// at frame rate, not in seconds.
-					delay -= Time.fixedDeltaTime;
+					// This runs in Update, so it counts down by the frame's time.
+					delay -= Time.deltaTime;
 					return;
 				}
 				if(isSmooth)

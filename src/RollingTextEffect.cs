@@ -160,10 +160,10 @@ namespace UIAddons
             if (hasScaleEffect)
             {
                 halfTime = time / 2f;
-                // The step is per frame, sized so that half the time at fixed-delta frames grows
-                // the scale by scaleFactor. Example: scale 1, factor 1.2, time 2, fixed delta 0.02
-                // gives 0.02 * 0.2 / 1 = 0.004 per frame.
-                scaleStep = Time.fixedDeltaTime * (transform.localScale.x * scaleFactor - transform.localScale.x) / halfTime;
+                // The step is per second and applied by the frame's time, so half the time grows
+                // the scale by scaleFactor. Example: scale 1, factor 1.2, time 2 gives 0.2 / 1 =
+                // 0.2 per second.
+                scaleStep = (transform.localScale.x * scaleFactor - transform.localScale.x) / halfTime;
             }
 
             if (delay > 0f)
@@ -243,7 +243,7 @@ namespace UIAddons
             if (hasScaleEffect)
             {
                 halfTime = time / 2f;
-                scaleStep = Time.fixedDeltaTime * (transform.localScale.x * scaleFactor - transform.localScale.x) / halfTime;
+                scaleStep = (transform.localScale.x * scaleFactor - transform.localScale.x) / halfTime;
             }
 
             this.delay = delay;
@@ -260,9 +260,9 @@ namespace UIAddons
 
             if (delay > 0f)
             {
-                // The delay counts down by the fixed step once per rendered frame, so its real
-                // length depends on frame rate.
-                delay -= Time.fixedDeltaTime;
+                // The delay counts down by the frame's time, so it lasts its seconds at any frame
+                // rate.
+                delay -= Time.deltaTime;
 
                 if (uiText.text != initialText)
                     uiText.text = initialText;
@@ -337,7 +337,7 @@ namespace UIAddons
                 // size.
                 if(rollingTime < halfTime && scaleStep >0) { scaleStep = -scaleStep; }
 
-                transform.localScale = new Vector3(transform.localScale.x + scaleStep, transform.localScale.y + scaleStep, transform.localScale.z);
+                transform.localScale = new Vector3(transform.localScale.x + scaleStep * Time.deltaTime, transform.localScale.y + scaleStep * Time.deltaTime, transform.localScale.z);
             }
             //Muda a posição dos caracteres fantasma
             for (int i = startChar; i < stringLenght ; i++)

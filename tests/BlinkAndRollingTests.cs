@@ -59,6 +59,28 @@ namespace UIAddons.Tests
 			AssertRolls(rect, "HELLO", ref calls);
 		}
 
+		[Fact]
+		public void RollingWaitsItsDelayAndGrowsByTheFactorAtAnyFrameRate()
+		{
+			RectTransform rect = Element(canvas, 100, 100);
+			Text text = Add<Text>(rect);
+			text.text = "0";
+			UITools.StartTextRollingEffect(rect, "HELLO", 1f, delay: 0.2f);
+
+			// At 25 frames a second, a delay of 0.2 s is five frames.
+			Frames(4, 0.04f);
+			Assert.Equal("0", text.text);
+			Frames(2, 0.04f);
+			Assert.NotEqual("0", text.text);
+			float largest = 1;
+			for (int frame = 0; frame < 25; frame++)
+			{
+				Frames(1, 0.04f);
+				largest = System.Math.Max(largest, rect.localScale.x);
+			}
+			Assert.InRange(largest, 1.17f, 1.23f);
+		}
+
 		/// <summary>The text changes while the second runs, then ends on the target at the first scale.</summary>
 		static void AssertRolls(RectTransform rect, string target, ref int calls)
 		{

@@ -36,6 +36,6 @@ namespace UIAddons.Tests
 
 		protected static T Add<T>(RectTransform rect) where T : Component => rect.gameObject.AddComponent<T>();
 
-		protected static void Frames(int count) => Engine.RunFrames(count);
+		protected static void Frames(int count, float frameTime = 0.02f) => Engine.RunFrames(count, frameTime);
 	}
 }

@@ -160,11 +160,14 @@ namespace UnityEngine
 			}
 		}
 
+		static float fixedLag;
+
 		/// <summary>
-		/// Each frame: Start once for the components not yet started, then FixedUpdate, then
-		/// Update, for the enabled components on active GameObjects; then the frame's Destroys.
+		/// Each frame of frameTime seconds: Start once for the components not yet started, then
+		/// FixedUpdate once per fixed step that the frames have covered, then Update, for the
+		/// enabled components on active GameObjects; then the frame's Destroys.
 		/// </summary>
-		public static void RunFrames(int count)
+		public static void RunFrames(int count, float frameTime = 0.02f)
 		{
 			for (int frame = 0; frame < count; frame++)
 			{
@@ -182,8 +185,13 @@ namespace UnityEngine
 					}
 				}
 
-				foreach (string message in new[] { "FixedUpdate", "Update" })
+				List<string> messages = new List<string>();
+				for (fixedLag += frameTime; fixedLag >= Time.fixedDeltaTime * 0.999f; fixedLag -= Time.fixedDeltaTime)
+					messages.Add("FixedUpdate");
+				messages.Add("Update");
+				foreach (string message in messages)
 				{
+					Time.deltaTime = message == "Update" ? frameTime : Time.fixedDeltaTime;
 					foreach (MonoBehaviour behaviour in behaviours)
 					{
 						if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
@@ -206,6 +214,8 @@ namespace UnityEngine
 		{
 			roots.Clear();
 			destroyed.Clear();
+			fixedLag = 0;
+			Time.deltaTime = 0.02f;
 		}
 	}
 }

@@ -101,10 +101,13 @@ namespace UnityEngine
 		public static int Range(int minInclusive, int maxExclusive) => generator.Next(minInclusive, maxExclusive);
 	}
 
-	/// <summary>Every frame lasts 0.02 s, already before the first one.</summary>
+	/// <summary>
+	/// A frame lasts 0.02 s unless Engine.RunFrames is given another time; within FixedUpdate,
+	/// deltaTime is the fixed step, as in the engine.
+	/// </summary>
 	public static class Time
 	{
-		public static float deltaTime => 0.02f;
+		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float fixedDeltaTime => 0.02f;
 	}
 
