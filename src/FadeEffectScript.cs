@@ -159,6 +159,9 @@ namespace UIAddons
 				tempColor = imageComponent.color;
 				tempColor.a = endValue;
 				imageComponent.color = tempColor;
+				// Both flags are cleared, so an unfinished fade in or out of either kind ends
+				// here, and a fade that the callback starts runs.
+				isFadingOut = isFadingIn = false;
 				if(endAction == EffectEndType.Deactivate)
 				{
 					gameObject.SetActive(false);
@@ -172,10 +175,6 @@ namespace UIAddons
 					if(callback != null)
 						callback();
 				}
-
-				// Both flags are cleared, so an unfinished fade in or out of either kind ends
-				// here.
-				isFadingOut = isFadingIn = false;
 			}
 		}
 	}

@@ -61,13 +61,15 @@ namespace UIAddons
 			transform.localScale = new Vector3(initScale.x * percent, 
 				initScale.y * percent, transform.localScale.z);			
 			
-			// Down ends when percent drops below 0; other types end once percent reaches 1, where
-			// the scale is clamped.
+			// Down ends when percent drops below 0 and hides the element at its first scale, so a
+			// later effect captures that; other types end once percent reaches 1, where the scale
+			// is clamped.
 			if (percent >= 1 || percent < 0)
 			{
 				if (effectType == PopEffectType.Down)
 				{
 					gameObject.SetActive(false);
+					transform.localScale = new Vector3(initScale.x, initScale.y, transform.localScale.z);
 				}
 				else
 				{
@@ -75,6 +77,11 @@ namespace UIAddons
 					transform.localScale = new Vector3(initScale.x * percent,
 						initScale.y * percent, transform.localScale.z);
 				}
+
+				effectType = PopEffectType.None;
+				// Reset so that the next pop effect captures the scale again, also one that the
+				// callback starts.
+				initScale = Vector2.zero;
 
 				if (endAction == EffectEndType.Deactivate)
 				{
@@ -89,10 +96,6 @@ namespace UIAddons
 					if(callback != null)
 						callback();
 				}				
-
-				effectType = PopEffectType.None;
-				// Reset so that the next pulse captures the scale again.
-				initScale = Vector2.zero;
 			}
 		}
 	}

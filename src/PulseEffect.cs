@@ -76,8 +76,8 @@ namespace UIAddons
 			currentLocalScale = Vector2.zero;
 			timeCounter = 0;		
 
-			//set initial scale as current
-			transform.localScale = initialLocalScale;
+			//set initial scale as current, keeping z
+			transform.localScale = new Vector3(initialLocalScale.x, initialLocalScale.y, transform.localScale.z);
 		}
 
 		private void FixedUpdate()
@@ -132,7 +132,7 @@ namespace UIAddons
 			currentLocalScale.x += pulseStep;
 			currentLocalScale.y += pulseStep;
 
-			transform.localScale = currentLocalScale;			
+			transform.localScale = new Vector3(currentLocalScale.x, currentLocalScale.y, transform.localScale.z);			
 		}
 	} 
 }

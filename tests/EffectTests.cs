@@ -25,6 +25,13 @@ namespace UIAddons.Tests
 			Assert.InRange(image.color.a, 0.3f, 0.7f);
 			Frames(15);
 			Assert.Equal(0, image.color.a);
+
+			// A fade out started from the fade in's end callback runs.
+			RectTransform rect = image.GetComponent<RectTransform>();
+			UITools.StartFadeEffect(rect, FadingType.FadeIn, 0.1f, EffectEndType.Callback,
+				() => UITools.StartFadeEffect(rect, FadingType.FadeOut, 0.1f));
+			Frames(20);
+			Assert.Equal(0, image.color.a);
 		}
 
 		[Fact]
@@ -98,6 +105,19 @@ namespace UIAddons.Tests
 			Assert.True(rect.gameObject.activeSelf);
 			Frames(20);
 			Assert.False(rect.gameObject.activeSelf);
+
+			// Shown again, a pop up grows back to the first size, and a pop down started from its
+			// end callback runs.
+			rect.gameObject.SetActive(true);
+			float grown = 0;
+			UITools.StartPopEffect(rect, 0.1f, PopEffectType.Up, EffectEndType.Callback, () =>
+			{
+				grown = rect.localScale.x;
+				UITools.StartPopEffect(rect, 0.1f, PopEffectType.Down, EffectEndType.None);
+			});
+			Frames(20);
+			Assert.Equal(1f, grown);
+			Assert.False(rect.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -108,6 +128,7 @@ namespace UIAddons.Tests
 			Frames(24);
 			Assert.InRange(rect.localScale.x, 1.45f, 1.5f);
 			Assert.Equal(rect.localScale.x, rect.localScale.y);
+			Assert.Equal(1, rect.localScale.z);
 			Frames(10);
 			Assert.InRange(rect.localScale.x, 1.25f, 1.35f);
 		}
@@ -119,7 +140,7 @@ namespace UIAddons.Tests
 			UITools.StartPulseEffect(rect, 1.5f, 0.5f);
 			Frames(10);
 			UITools.StopPulseEffect(rect);
-			Assert.Equal((1f, 1f), (rect.localScale.x, rect.localScale.y));
+			Assert.Equal(new Vector3(1, 1, 1), rect.localScale);
 
 			UITools.StartPulseEffect(rect, 1.5f, 0.5f);
 			Frames(10);
