@@ -60,25 +60,27 @@ namespace UIAddons
             this.text = text;
             
             // The 1.2 factor leaves slack, so typing ends before the given time. An empty string
-            // makes this infinite and takes the interval path, which finishes on the first tick.
-            incrementTimer = time / (text.Length*1.2f);
+            // gets no wait and takes the interval path, which finishes on the first tick.
+            incrementTimer = text.Length > 0 ? time / (text.Length*1.2f) : 0f;
 
             // If a character would need less than one fixed step, several are added per step
             // instead. Example: 100 characters in 1 second at 0.02 gives 50 steps, so 2 characters
             // per step.
-            if (incrementTimer <= Time.fixedDeltaTime)
+            if (incrementTimer <= Time.fixedDeltaTime && text.Length > 0)
             {
                 float charPerSecond = time / Time.fixedDeltaTime;
 
                 charsOnUpdate = (int)Math.Ceiling(text.Length / charPerSecond);
 
                 isRunningOnUpdate = true;
+                isRunningOnIncrement = false;
             }
             else
             {
                 timer = 0f;
 
                 isRunningOnIncrement = true;
+                isRunningOnUpdate = false;
             }
 
             this.endAction = endEffectType;

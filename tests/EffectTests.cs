@@ -173,6 +173,13 @@ namespace UIAddons.Tests
 				Frames((int)(time * 50));
 				Assert.Equal(line, text.text);
 			}
+
+			// An empty text ends at once.
+			int ended = 0;
+			UITools.StartTextAppearEffect(Add<Text>(Element(canvas, 100, 100)).GetComponent<RectTransform>(), "", 1,
+				endEffectType: EffectEndType.Callback, callback: () => ended++);
+			Frames(2);
+			Assert.Equal(1, ended);
 		}
 
 		[Fact]
