@@ -81,6 +81,10 @@ namespace UIAddons
 				}	
 			}			
 
+			// Nobody below the opening item took the callback, so it runs now.
+			if (callbackAtEnd != null)
+				callbackAtEnd();
+
 			if (resizeableParent != null)
 				UITools.ResizeUIParentAbsolute(resizeableParent, (int)resizeableParent.rect.width,
 					(int)(resizeableParent.rect.height + -direction * increment));

@@ -51,7 +51,7 @@ namespace UIAddons
 
 			// A parent container takes over resizing when there are neighbours, so the item's own
 			// resizeableParent is dropped to avoid resizing twice.
-			if (expandParent != null && resizeableParent != null)
+			if (hasNeighbours && expandParent != null && resizeableParent != null)
 			{
 				resizeableParent = null;
 			}

@@ -96,6 +96,14 @@ namespace UIAddons.Tests
 				AssertOpen(first, false);
 				Assert.Equal(0, second.anchoredPosition.y, 0.01);
 				Assert.Equal(0, third.anchoredPosition.y, 0.01);
+
+				// The last item moves nobody, and its end action still runs.
+				ExpandingItem last = third.GetComponent<ExpandingItem>();
+				last.onExpandEndAction = () => ended++;
+				last.expandButton.onClick.Invoke();
+				Frames(slide ? 15 : 0);
+				AssertOpen(last, true);
+				Assert.Equal(2, ended);
 			}
 		}
 
