@@ -30,18 +30,18 @@ namespace UIAddons
 
             Vector3[] corners = new Vector3[4];
          
-            // This is the parent's world position minus half its size, which equals the parent's
-            // bottom-left corner only when the parent's pivot is centred and its scale is 1.
-            // Example: a parent at (400,300) that is 800x600 gives (0,0).
-            Vector2 gapSize = new Vector2(rectTransfromSize.position.x - rectTransfromSize.rect.width / 2,
-                rectTransfromSize.position.y - rectTransfromSize.rect.height / 2);
+            // This is the parent's bottom-left corner in its own space, whatever its pivot.
+            // Example: an 800x600 parent with a centred pivot gives (-400,-300).
+            Vector2 gapSize = new Vector2(rectTransfromSize.rect.x, rectTransfromSize.rect.y);
 
             rectTransform.GetWorldCorners(corners);
             // corners[0] is the bottom-left corner and corners[3] is the bottom-right corner, so
-            // both coordinates come from the bottom edge. The result is the element's bottom-left
-            // corner measured from the parent's corner. Example: a corner at world (100,50) with a
-            // gap of (0,0) gives (100,50).
-            Vector2 minBottomLeft = new Vector2(corners[0].x - gapSize.x, corners[3].y - gapSize.y);
+            // both coordinates come from the bottom edge. Taken into the parent's space, so its
+            // scale drops out, the result is the element's bottom-left corner measured from the
+            // parent's corner. Example: a corner at (-300,-250) with a gap of (-400,-300) gives
+            // (100,50).
+            Vector2 minBottomLeft = new Vector2(rectTransfromSize.InverseTransformPoint(corners[0]).x - gapSize.x,
+                rectTransfromSize.InverseTransformPoint(corners[3]).y - gapSize.y);
             Vector2 maxTopRight = Vector2.zero;
 
             Vector2 offsetMax = Vector2.zero;
@@ -815,10 +815,10 @@ namespace UIAddons
         }
 
         /// <summary>
-        /// The int parameters go into the relative resize, so they act as whole multiples of the
-        /// screen size.
+        /// The width and height go into the relative resize, so they are fractions of the screen
+        /// size.
         /// </summary>
-        public static void ResizeUIParentRelative(RectTransform uiParent, int newWidth, int newHeight, float delay = 0)
+        public static void ResizeUIParentRelative(RectTransform uiParent, float newWidth, float newHeight, float delay = 0)
         {
             if (uiParent == null)
             {

@@ -33,9 +33,13 @@ namespace UIAddons.Tests
 				(LocalAnchor.TopStrech, new Vector2(left, top), new Vector2(right, top)),
 				(LocalAnchor.FullStrech, new Vector2(left, bottom), new Vector2(right, top)),
 			};
+			// The same spans in a panel over the canvas that is pivoted at its bottom-left corner.
+			RectTransform panel = Element(canvas, 800, 600, -400, -300);
+			panel.pivot = Vector2.zero;
+			foreach (RectTransform parent in new[] { canvas, panel })
 			foreach (var (anchor, min, max) in cases)
 			{
-				RectTransform rect = Element(canvas, 200, 100, -150, 80);
+				RectTransform rect = Element(parent, 200, 100, -150, 80);
 				Vector3[] before = Corners(rect);
 				UITools.SetElementAnchor(anchor, rect.gameObject);
 				Vector3[] after = Corners(rect);
@@ -95,15 +99,15 @@ namespace UIAddons.Tests
 
 			UITools.ResizeUIParentAbsolute(parent, 500, 400);
 			AssertParentResized(parent, 500, 400, first, firstPlace, second, secondPlace);
-			UITools.ResizeUIParentRelative(parent, 1, 1);
-			AssertParentResized(parent, 800, 600, first, firstPlace, second, secondPlace);
+			UITools.ResizeUIParentRelative(parent, 0.5f, 0.75f);
+			AssertParentResized(parent, 400, 450, first, firstPlace, second, secondPlace);
 
 			// Given a delay, the parent resizes over that time and the children end where they were.
-			UITools.ResizeUIParentAbsolute(parent, 400, 300, 0.2f);
+			UITools.ResizeUIParentAbsolute(parent, 600, 300, 0.2f);
 			Frames(5);
-			Assert.InRange(parent.rect.width, 500, 700);
+			Assert.InRange(parent.rect.width, 420, 580);
 			Frames(15);
-			AssertParentResized(parent, 400, 300, first, firstPlace, second, secondPlace);
+			AssertParentResized(parent, 600, 300, first, firstPlace, second, secondPlace);
 		}
 
 		static void AssertParentResized(RectTransform parent, float width, float height,

@@ -31,6 +31,12 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) => children[index];
 
+		public Vector3 InverseTransformPoint(Vector3 position)
+		{
+			Vector3 origin = this.position;
+			return new Vector3(position.x - origin.x, position.y - origin.y, position.z - origin.z);
+		}
+
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			Vector3 world = position;
