@@ -54,9 +54,9 @@ namespace UIAddons
 
 		public void UpdateProgress(float newValue)
 		{
-			// Truncates toward zero. Example: 10 pieces at value 0.55 of max 1 colour 5 pieces. A
-			// max of zero divides by zero.
-			int activePieces = (int)(allProgressPieces * (slider.value / slider.maxValue));
+			// Truncates toward zero. Example: 10 pieces at value 0.55 of 0 to 1 colour 5 pieces. A
+			// max equal to the min divides by zero.
+			int activePieces = (int)(allProgressPieces * ((slider.value - slider.minValue) / (slider.maxValue - slider.minValue)));
 			for (int i = 0; i < allProgressPieces; i++)
 			{
 				pieces[i].color = (i < activePieces) ? acitveColor : inAcitveColor;

@@ -73,18 +73,19 @@ namespace UnityEngine.UI
 	{
 		float current;
 
+		public float minValue = 0;
 		public float maxValue = 1;
 		public RectTransform fillRect;
 		public RectTransform handleRect;
 		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
-		/// <summary>Kept within 0..maxValue; a change invokes onValueChanged.</summary>
+		/// <summary>Kept within minValue..maxValue; a change invokes onValueChanged.</summary>
 		public float value
 		{
 			get => current;
 			set
 			{
-				float next = Math.Clamp(value, 0, maxValue);
+				float next = Math.Clamp(value, minValue, maxValue);
 				if (next == current)
 					return;
 				current = next;
