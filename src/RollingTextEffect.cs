@@ -312,17 +312,16 @@ namespace UIAddons
             {
                 for (int i = 1; i <= stringLenght; i++)
                 {
-                    // Walks from the last character back, so characters lock in from right to left
-                    // as rollingTime drops below i steps.
+                    // Walks from the last character back; the first character has the most steps,
+                    // so characters lock in from left to right as rollingTime drops below i steps.
                     currentArrayPosition = stringLenght - i;
 
-                    if (rollingTime - this.specialStep * i <= 0 && currentString[currentArrayPosition] != targetText[currentArrayPosition])
+                    if (rollingTime - this.specialStep * i <= 0)
                     {
                         currentString[currentArrayPosition] = targetText[currentArrayPosition];
-                        // startChar counts locked characters and is used as the first index still
-                        // rolling; this only lines up with the right-to-left reveal when reveals
-                        // cover the start of the string.
-                        startChar++;
+                        // The locked characters start the string, so the first index still
+                        // rolling is one past the last of them.
+                        startChar = Mathf.Max(startChar, currentArrayPosition + 1);
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -79,6 +80,26 @@ namespace UIAddons.Tests
 				largest = System.Math.Max(largest, rect.localScale.x);
 			}
 			Assert.InRange(largest, 1.17f, 1.23f);
+		}
+
+		[Fact]
+		public void EachRevealedCharacterStaysOnItsTarget()
+		{
+			RectTransform rect = Element(canvas, 100, 100);
+			Text text = Add<Text>(rect);
+			string target = string.Concat(Enumerable.Repeat("0123456789ABCDEFGHIJKLMNOPQRSTUVWXY", 10));
+			UITools.StartTextRollingEffect(rect, target, 3f, false);
+
+			// After two seconds of rolling, the characters lock in from the left, the first when
+			// one second is left and the others each 1 / length seconds later.
+			for (int frame = 1; frame < 150; frame++)
+			{
+				Frames(1);
+				float left = 3 - frame * 0.02f;
+				int revealed = Enumerable.Range(1, target.Length).Count(i => i / (float)target.Length >= left + 0.001f);
+				if (frame >= 105)
+					Assert.Equal(target.Substring(0, revealed), text.text.Substring(0, revealed));
+			}
 		}
 
 		/// <summary>The text changes while the second runs, then ends on the target at the first scale.</summary>
