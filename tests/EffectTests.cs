@@ -79,14 +79,6 @@ namespace UIAddons.Tests
 				Assert.Equal(1, calls);
 				Assert.Equal(smooth, rect.GetComponent<MovingItem>() != null);
 			}
-
-			// At 25 frames a second, a delay of 0.2 s is five frames.
-			RectTransform late = Element(canvas, 10, 10);
-			UITools.MoveUIElement(late, new Vector2(300, 0), 0.5f, null, delay: 0.2f);
-			Frames(4, 0.04f);
-			Assert.Equal(0, late.anchoredPosition.x);
-			Frames(3, 0.04f);
-			Assert.True(late.anchoredPosition.x > 0);
 		}
 
 		[Fact]

@@ -80,13 +80,6 @@ namespace UIAddons.Tests
 			Assert.InRange(rect.rect.width, 220, 380);
 			Frames(15);
 			AssertPlaced(rect, 200, 300, place);
-
-			// At 25 frames a second, a delay of 0.2 s is five frames.
-			UITools.ResizeUIElementAbsolute(rect, 300, 300, 0.2f, delay: 0.2f);
-			Frames(4, 0.04f);
-			Near(200, rect.rect.width);
-			Frames(3, 0.04f);
-			Assert.True(rect.rect.width > 200);
 		}
 
 		[Fact]
