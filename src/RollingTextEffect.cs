@@ -140,7 +140,7 @@ namespace UIAddons
             for (int i = 0, a = positions.Length; i < a; i++)
             {
                 //Generates a random character!
-                positions[i] = (byte)UnityEngine.Random.Range(0, 35);
+                positions[i] = UnityEngine.Random.Range(0, 35);
             }
 
             stringLenght = positions.Length;

@@ -231,7 +231,7 @@ namespace UIAddons
                     break;
 
                 case LocalAnchor.TopRight:
-                    offsetMax = new Vector2(0, 0);
+                    offsetMax = Vector2.zero;
                     offsetMin = new Vector2(-rectTransform.rect.width, -rectTransform.rect.height);
                     minBottomLeft.x = minBottomLeft.x + rectTransform.rect.width;
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height;
@@ -646,14 +646,14 @@ namespace UIAddons
             Image image = fadeElement.AddComponent<Image>();
 
             //Set  fullScreen rect transform
-            rect.anchorMin = new Vector2(0, 0);
+            rect.anchorMin = Vector2.zero;
             rect.anchorMax = new Vector2(1, 1);
             rect.offsetMin = Vector2.zero;
             rect.offsetMax = Vector2.zero;
             // Full anchors with zero offsets and a zero size delta make the image cover the whole
             // canvas.
-            rect.sizeDelta = new Vector2(0, 0);
-            rect.anchoredPosition = new Vector2(0, 0);
+            rect.sizeDelta = Vector2.zero;
+            rect.anchoredPosition = Vector2.zero;
             image.color = fadeColor;
 
             // This always adds a new component, since the object was just created.
