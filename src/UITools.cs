@@ -24,15 +24,15 @@ namespace UIAddons
             if (rectTransform == null || rectTransform.parent == null)
                 return;
 
-            RectTransform rectTransfromSize = rectTransform.parent.GetComponent<RectTransform>();
-            if (rectTransfromSize == null)
+            RectTransform parentRectTransform = rectTransform.parent.GetComponent<RectTransform>();
+            if (parentRectTransform == null)
                 return;
 
             Vector3[] corners = new Vector3[4];
          
             // This is the parent's bottom-left corner in its own space, whatever its pivot.
             // Example: an 800x600 parent with a centred pivot gives (-400,-300).
-            Vector2 gapSize = new Vector2(rectTransfromSize.rect.x, rectTransfromSize.rect.y);
+            Vector2 gapSize = new Vector2(parentRectTransform.rect.x, parentRectTransform.rect.y);
 
             rectTransform.GetWorldCorners(corners);
             // corners[0] is the bottom-left corner and corners[3] is the bottom-right corner, so
@@ -40,8 +40,8 @@ namespace UIAddons
             // scale drops out, the result is the element's bottom-left corner measured from the
             // parent's corner. Example: a corner at (-300,-250) with a gap of (-400,-300) gives
             // (100,50).
-            Vector2 minBottomLeft = new Vector2(rectTransfromSize.InverseTransformPoint(corners[0]).x - gapSize.x,
-                rectTransfromSize.InverseTransformPoint(corners[3]).y - gapSize.y);
+            Vector2 minBottomLeft = new Vector2(parentRectTransform.InverseTransformPoint(corners[0]).x - gapSize.x,
+                parentRectTransform.InverseTransformPoint(corners[3]).y - gapSize.y);
             Vector2 maxTopRight = Vector2.zero;
 
             Vector2 offsetMax = Vector2.zero;
@@ -60,10 +60,10 @@ namespace UIAddons
                     // Dividing by the parent size turns parent units into 0..1 anchor fractions.
                     // Example: 100 / 800 = 0.125. A parent with zero width or height gives
                     // infinite or NaN anchors.
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -82,10 +82,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x + rectTransform.rect.width;
                     maxTopRight.y = minBottomLeft.y;
                 
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -102,10 +102,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x + rectTransform.rect.width;
                     maxTopRight.y = minBottomLeft.y;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -121,10 +121,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x + rectTransform.rect.width;
                     maxTopRight.y = minBottomLeft.y;
                 
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -140,10 +140,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x;
                     maxTopRight.y = minBottomLeft.y + rectTransform.rect.height;
                 
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -160,10 +160,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x;
                     maxTopRight.y = minBottomLeft.y + rectTransform.rect.height;
                 
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -180,10 +180,10 @@ namespace UIAddons
                     maxTopRight.x = minBottomLeft.x;
                     maxTopRight.y = minBottomLeft.y + rectTransform.rect.height;
                 
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    maxTopRight.x = maxTopRight.x / rectTransfromSize.rect.width;
-                    maxTopRight.y = maxTopRight.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    maxTopRight.x = maxTopRight.x / parentRectTransform.rect.width;
+                    maxTopRight.y = maxTopRight.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = maxTopRight;
@@ -201,10 +201,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -219,10 +219,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -237,10 +237,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -254,10 +254,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height / 2;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -272,10 +272,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height / 2;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -290,10 +290,10 @@ namespace UIAddons
                     minBottomLeft.y = minBottomLeft.y + rectTransform.rect.height / 2;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -308,10 +308,10 @@ namespace UIAddons
                     offsetMin = Vector2.zero;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -325,10 +325,10 @@ namespace UIAddons
                     minBottomLeft.x = minBottomLeft.x + rectTransform.rect.width / 2;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
@@ -342,10 +342,10 @@ namespace UIAddons
                     minBottomLeft.x = minBottomLeft.x + rectTransform.rect.width;
                     anchorsMiddle = minBottomLeft;
 				
-                    minBottomLeft.x = minBottomLeft.x / rectTransfromSize.rect.width;
-                    minBottomLeft.y = minBottomLeft.y / rectTransfromSize.rect.height;
-                    anchorsMiddle.x = anchorsMiddle.x / rectTransfromSize.rect.width;
-                    anchorsMiddle.y = anchorsMiddle.y / rectTransfromSize.rect.height;
+                    minBottomLeft.x = minBottomLeft.x / parentRectTransform.rect.width;
+                    minBottomLeft.y = minBottomLeft.y / parentRectTransform.rect.height;
+                    anchorsMiddle.x = anchorsMiddle.x / parentRectTransform.rect.width;
+                    anchorsMiddle.y = anchorsMiddle.y / parentRectTransform.rect.height;
 
                     rectTransform.anchorMin = minBottomLeft;
                     rectTransform.anchorMax = anchorsMiddle;
