@@ -109,8 +109,8 @@ namespace UIAddons
 		{
 			// The step scales with the distance to cover. Example: 0.2 to 0.8 over 1 s with a 0.02
 			// s step gives 0.012 per tick.
-			float target = Mathf.Abs(startValue - endValue);
-			fadeStep = (Time.fixedDeltaTime * target) / time;
+			float distance = Mathf.Abs(startValue - endValue);
+			fadeStep = (Time.fixedDeltaTime * distance) / time;
 			this.delay = delay;
 			this.endValue = endValue;
 			// Unlike the other start methods, this one does not look the Image up again, so it

@@ -68,9 +68,9 @@ namespace UIAddons
             // per step.
             if (incrementTimer <= Time.fixedDeltaTime && text.Length > 0)
             {
-                float charPerSecond = time / Time.fixedDeltaTime;
+                float stepCount = time / Time.fixedDeltaTime;
 
-                charsOnUpdate = (int)Math.Ceiling(text.Length / charPerSecond);
+                charsOnUpdate = (int)Math.Ceiling(text.Length / stepCount);
 
                 isRunningOnUpdate = true;
                 isRunningOnIncrement = false;
