@@ -689,7 +689,6 @@ namespace UIAddons
                 // assignment below sets the size directly.
                 SetElementAnchor(LocalAnchor.BottomLeft,uiElement.gameObject);
                 Vector2 storePosition = uiElement.localPosition;
-                uiElement.localPosition = storePosition;
             
                 // Changing the offsets can move the pivot position, so the stored local position
                 // is put back afterwards.
